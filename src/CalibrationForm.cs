@@ -161,6 +161,7 @@ namespace ArduinoConsole
                 {
                     //Create the StatisticsWindow
                     StatWindow = new StatisticsForm(createNewArduino.getSerialLatency());
+                    StatWindow.Show();
                 }
             }
         }
