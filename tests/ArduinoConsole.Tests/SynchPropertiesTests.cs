@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -23,6 +24,13 @@ namespace ArduinoConsole.Tests
         static string Text(Form form, string control)
         {
             return TestSupport.Field<Control>(form, control).Text;
+        }
+
+        // The settings in the order synchonization.txt holds them.
+        static string[] Settings(Form form)
+        {
+            return new[] { "meanField", "meanFilterField", "OffsetBox", "OffsetText", "toleranceField", "toleranceMaxValue",
+                "aboveToleranceMaxField", "correctionBox" }.Select(control => Text(form, control)).ToArray();
         }
 
         static void Set(Form form, string control, string text)
@@ -78,9 +86,7 @@ namespace ArduinoConsole.Tests
 
             using (SynchProperties reopened = new SynchProperties("", 0, 0, 0))
             {
-                Assert.Equal(new[] { "45", "60", "Minus", "25", "3", "4", "50", "Fast" }, new[] { Text(reopened, "meanField"),
-                    Text(reopened, "meanFilterField"), Text(reopened, "OffsetBox"), Text(reopened, "OffsetText"), Text(reopened, "toleranceField"),
-                    Text(reopened, "toleranceMaxValue"), Text(reopened, "aboveToleranceMaxField"), Text(reopened, "correctionBox") });
+                Assert.Equal(new[] { "45", "60", "Minus", "25", "3", "4", "50", "Fast" }, Settings(reopened));
             }
         }
 
@@ -92,9 +98,7 @@ namespace ArduinoConsole.Tests
             Set(dialog, "meanField", "0");
             Set(dialog, "toleranceField", "7");
             TestSupport.Field<Button>(dialog, "defaultButton").PerformClick();
-            Assert.Equal(new[] { "15", "50", "Plus", "0", "1", "1", "30", "Medium" }, new[] { Text(dialog, "meanField"),
-                Text(dialog, "meanFilterField"), Text(dialog, "OffsetBox"), Text(dialog, "OffsetText"), Text(dialog, "toleranceField"),
-                Text(dialog, "toleranceMaxValue"), Text(dialog, "aboveToleranceMaxField"), Text(dialog, "correctionBox") });
+            Assert.Equal(new[] { "15", "50", "Plus", "0", "1", "1", "30", "Medium" }, Settings(dialog));
             Assert.True(TestSupport.Field<Button>(dialog, "saveButton").Enabled);
             dialog.Close();
         }
