@@ -131,10 +131,8 @@ namespace ArduinoConsole
                         }
 
 
-                        // Milliseconds is only the 0..999 millisecond component of the TimeSpan,
-                        // not its total. Whole seconds of delay, and the sign beyond that
-                        // component, are dropped.
-                        ArrayofLinearDriftdelay[ArrayofLinearDriftcounter] = createNewArduino.getdifferenceDelaywithPPS().Milliseconds;
+                        // The whole delay in milliseconds, whole seconds and sign included.
+                        ArrayofLinearDriftdelay[ArrayofLinearDriftcounter] = createNewArduino.getdifferenceDelaywithPPS().TotalMilliseconds;
 
                         //Update the progress bar
                         calibrationProgressBar.Value = ArrayofLinearDriftcounter;

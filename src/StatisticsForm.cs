@@ -90,9 +90,9 @@ namespace ArduinoConsole
                 sumVariance += Math.Pow((latency - Mean), 2);
             }
 
-            // The sum of squared deviations is scaled by a fixed 0.01010101, whatever the element
-            // count. A sum of 990 gives a variance of about 10.
-            return 0.01010101 * sumVariance;
+            // This is the sample variance with an n−1 divisor, n being the element count. A sum of
+            // 270 over 28 values gives a variance of 10.
+            return ((1d / (SerialLatencyArray.Length - 1d)) * sumVariance);
         }
 
         // Calculate Statistics Confidence Interval

@@ -80,7 +80,7 @@ namespace ArduinoConsole
                                 calibrationSTD = Convert.ToDouble(Line.Substring(18).TrimEnd('#'));
                                 break;
                             case 5:
-                                calibrationRSquared = Convert.ToDouble(Line.Substring(11).TrimEnd('#'));
+                                calibrationRSquared = Convert.ToDouble(Line.Substring(10).TrimEnd('#'));
                                 break;
                             default:
                                 break;

@@ -14,12 +14,12 @@ namespace ArduinoConsole.Tests
     /// </summary>
     public class CalibrationRun : IDisposable
     {
-        public const double Offset = 120, Drift = 2;
+        public const double Offset = 1500, Drift = 2;
         public bool calibrationWindowOpened, calibrationWindowClosed;
         public string[] calibration, raw, synchronization;
         public ArduinoManager arduino;
         public StatisticsForm statisticsWindow;
-        public string numberOfElements, median;
+        public string numberOfElements, median, intervalFrom, intervalTo;
         public uint serialLatancyValue;
 
         public CalibrationRun()
@@ -46,6 +46,8 @@ namespace ArduinoConsole.Tests
                 {
                     numberOfElements = TestSupport.Field<Label>(statisticsWindow, "numElemLabel").Text;
                     median = TestSupport.Field<Label>(statisticsWindow, "meanLabel").Text;
+                    intervalFrom = TestSupport.Field<Label>(statisticsWindow, "epsilonMinusLabel").Text;
+                    intervalTo = TestSupport.Field<Label>(statisticsWindow, "epsilonPlusLabel").Text;
                     statisticsWindow.Close();
                 }
                 serialLatancyValue = FormInterphase.SerialLatancyValue;
@@ -92,6 +94,7 @@ namespace ArduinoConsole.Tests
         {
             Assert.True(run.calibrationWindowClosed);
             Assert.Equal(CalibrationRun.Drift, Value(run.calibration[2], "&Drift(miliseconds/seconds):"), 1);
+            Assert.InRange(Value(run.calibration[5], "&Bvalue:"), CalibrationRun.Offset - 5, CalibrationRun.Offset + 5);
             Assert.Equal(600, run.raw.Count(line => line.StartsWith("&(")));
             Assert.Equal(new[] { "&Start of file#", "&MeanOf:15#", "&MeanFilterOf:50#", "&OffsetSign:Plus#", "&Offset:0#",
                 "&Tolerance:1#", "&ToleranceMAX:1#", "&CorrectAfterMAX:30#", "&CorrectRate:Medium#", "&End of file#" }, run.synchronization);
@@ -105,6 +108,13 @@ namespace ArduinoConsole.Tests
             Assert.Equal("28", run.numberOfElements);
             double median = Convert.ToDouble(run.median.Replace(" µsec", ""));
             Assert.Equal((uint)Math.Round(median / 2000), run.serialLatancyValue);
+
+            // The 95 % interval of the mean of the 28 values kept, from their sample variance.
+            int[] kept = run.arduino.getSerialLatency().Skip(2).ToArray();
+            double mean = kept.Average();
+            double halfWidth = 1.96 * Math.Sqrt(kept.Sum(value => Math.Pow(value - mean, 2)) / 27 / 28);
+            Assert.Equal(Math.Round(mean - halfWidth) + "µSec", run.intervalFrom);
+            Assert.Equal(Math.Round(mean + halfWidth) + "µSec", run.intervalTo);
         }
 
         // Each Time line's delay is the PC time at its arrival less the pulse's GPS time: the

@@ -13,7 +13,7 @@ namespace ArduinoConsole.Tests
             TestSupport.RemoveFiles();
             File.WriteAllLines(TestSupport.Beside("calibration.txt"), new[] { "&Start of file#",
                 "&Calibration file, Date/Time:14/12/26 10:20:30.405#", "&Drift(miliseconds/seconds):-0.5#",
-                "&STD(miliseconds):0.894#", "&Rsquared:0.97#", "&Bvalue:120#" });
+                "&STD(miliseconds):0.894#", "&Rsquared:1#", "&Bvalue:120#" });
         }
 
         public void Dispose()
@@ -44,7 +44,7 @@ namespace ArduinoConsole.Tests
             using (SynchProperties dialog = new SynchProperties("", 0, 0, 0))
             {
                 Assert.Equal("14/12/26 10:20:30.405", Text(dialog, "dateLabel"));
-                Assert.Equal("43.2 seconds/day (R squared=0.97)", Text(dialog, "timeRLabel"));
+                Assert.Equal("43.2 seconds/day (R squared=1)", Text(dialog, "timeRLabel"));
                 Assert.Equal("0.89 ms", Text(dialog, "STDLabel"));
             }
         }
