@@ -276,6 +276,12 @@ namespace ArduinoConsole
                 ErrorMSG.Text = "Tolerance valid range 1-1000.";
                 ErrorMSG.Visible = true;
             }
+            if (IsInteger(toleranceMaxValue.Text) < 1 || IsInteger(toleranceMaxValue.Text) > 100)
+            {
+                allCorrect = false;
+                ErrorMSG.Text = "Tolerance value valid range 1-100.";
+                ErrorMSG.Visible = true;
+            }
             if (IsInteger(aboveToleranceMaxField.Text) < 1 || IsInteger(aboveToleranceMaxField.Text) > 1000)
             {
                 allCorrect = false;
@@ -322,7 +328,9 @@ namespace ArduinoConsole
             //#MeanFilterOf
             sw.WriteLine("&MeanFilterOf:" + meanFilterField.Text + "#");
             //#OffsetSign
-            if (OffsetBox.SelectedIndex == 0)
+            // The boxes can be typed in, and typed text selects no item: the item that the text
+            // shown names is saved, and text that names none saves the default, Plus or Medium.
+            if (OffsetBox.FindStringExact(OffsetBox.Text) != 1)
             {
                 sw.WriteLine("&OffsetSign:" + "Plus" + "#");
             }
@@ -339,15 +347,15 @@ namespace ArduinoConsole
             //#CorrectAfterMAX
             sw.WriteLine("&CorrectAfterMAX:" + aboveToleranceMaxField.Text + "#");
             //#CorrectRate
-            if (correctionBox.SelectedIndex == 0)
+            if (correctionBox.FindStringExact(correctionBox.Text) <= 0)
             {
                 sw.WriteLine("&CorrectRate:" + "Medium" + "#");
             }
-            else if (correctionBox.SelectedIndex == 1)
+            else if (correctionBox.FindStringExact(correctionBox.Text) == 1)
             {
                 sw.WriteLine("&CorrectRate:" + "Slow" + "#");
             }
-            else if (correctionBox.SelectedIndex == 2)
+            else if (correctionBox.FindStringExact(correctionBox.Text) == 2)
             {
                 sw.WriteLine("&CorrectRate:" + "Fast" + "#");
             }

@@ -65,6 +65,10 @@ namespace ArduinoConsole.Tests
                 Assert.False(save.Enabled);
                 Set(dialog, "meanField", "300");
                 Assert.True(save.Enabled);
+                Set(dialog, "toleranceMaxValue", "101");
+                Set(dialog, "meanField", "299");
+                Assert.Equal("Tolerance value valid range 1-100.", Text(dialog, "ErrorMSG"));
+                Assert.False(save.Enabled);
             }
         }
 
@@ -88,6 +92,19 @@ namespace ArduinoConsole.Tests
             {
                 Assert.Equal(new[] { "45", "60", "Minus", "25", "3", "4", "50", "Fast" }, Settings(reopened));
             }
+        }
+
+        // Typed text selects no item; with none selected the default is saved, line for line.
+        [Fact]
+        public void SaveWithNoItemSelectedWritesTheDefaults()
+        {
+            SynchProperties dialog = new SynchProperties("", 0, 0, 0);
+            dialog.Show();
+            TestSupport.Field<ComboBox>(dialog, "OffsetBox").SelectedIndex = -1;
+            TestSupport.Field<ComboBox>(dialog, "correctionBox").SelectedIndex = -1;
+            TestSupport.Field<Button>(dialog, "saveButton").PerformClick();
+            string[] saved = File.ReadAllLines(TestSupport.Beside("synchonization.txt"));
+            Assert.Equal(new[] { "&OffsetSign:Plus#", "&CorrectRate:Medium#", "&End of file#" }, new[] { saved[3], saved[8], saved[9] });
         }
 
         [Fact]
