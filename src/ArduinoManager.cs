@@ -59,7 +59,9 @@ namespace ArduinoConsole
 
         public void CloseArduinoConnection()
         {
-            arduinoPort.Close();
+            //No port was made when its name was refused
+            if (arduinoPort != null)
+                arduinoPort.Close();
         }
 
         private void readArduinoAnswers()

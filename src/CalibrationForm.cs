@@ -66,6 +66,8 @@ namespace ArduinoConsole
                 else
                 {
                     e.Cancel = false;
+                    // The board's port is closed, so no more pulses reach the closed window.
+                    createNewArduino.CloseArduinoConnection();
                     CalibrationForm.calibrated = false;
                     // calibratedFLAG tells other code that calibration has ended, and calibrated
                     // stays false to mark it as abandoned. Both are static, so they are shared

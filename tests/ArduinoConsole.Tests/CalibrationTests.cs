@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -127,6 +128,38 @@ namespace ArduinoConsole.Tests
             Assert.InRange(run.arduino.UnixTimeStampFromDateTime(DateTime.UtcNow) - rows[0][0], 0, 120);
             double[] errors = rows.Skip(1).Select(row => Math.Abs(row[1] - (CalibrationRun.Offset + CalibrationRun.Drift * row[0]))).OrderBy(error => error).ToArray();
             Assert.True(errors[errors.Length / 2] < 2, "median error " + errors[errors.Length / 2] + " ms");
+        }
+
+        // Closing the window before the end, and answering Yes, closes the board's port: the
+        // pulses that follow reach no closed window.
+        [Fact]
+        public void ClosingBeforeTheEndClosesThePort()
+        {
+            using (Process board = TestSupport.StartBoard("/tmp/ttyBoardClose", "--period 0.02"))
+            {
+                CalibrationForm calibrationWindow = new CalibrationForm("calibration.txt", "/tmp/ttyBoardClose");
+                calibrationWindow.Show();
+                TestSupport.Pump(() => TestSupport.Field<ProgressBar>(calibrationWindow, "calibrationProgressBar").Value > 0, 30);
+                Timer answer = new Timer { Interval = 50 };
+                answer.Tick += (sender, e) =>
+                {
+                    Form question = Application.OpenForms.OfType<Form>().FirstOrDefault(form => form.Text == "Calibration is not over");
+                    if (question != null)
+                    {
+                        answer.Stop();
+                        question.Controls.OfType<Button>().First(button => button.Text == "Yes").PerformClick();
+                    }
+                };
+                answer.Start();
+                calibrationWindow.Close();
+                Assert.True(calibrationWindow.IsDisposed);
+                ArduinoManager arduino = TestSupport.Field<ArduinoManager>(calibrationWindow, "createNewArduino");
+                Assert.False(TestSupport.Field<SerialPort>(arduino, "arduinoPort").IsOpen);
+                TestSupport.Pump(() => false, 1);
+                foreach (StatisticsForm statisticsWindow in Application.OpenForms.OfType<StatisticsForm>().ToArray())
+                    statisticsWindow.Close();
+                board.Kill();
+            }
         }
 
         [Fact]
