@@ -20,7 +20,6 @@ namespace ArduinoConsole
         bool inCourse = true;
         Thread demoThread;
         private delegate void SetTextCallback(string[] stringArray);
-        string[] dataArrayfromSerial;
         StatisticsForm StatWindow;
 
         private IContainer components;
@@ -84,17 +83,16 @@ namespace ArduinoConsole
 
         public void refreshInterphaseValues(string[] dataArray)
         {
-            // The array is stored in a field and read later by a new thread. A second call
-            // arriving before that thread runs replaces what it will display.
-            dataArrayfromSerial = dataArray;
+            // Each thread is handed its own array, so a second call can't replace what the first
+            // will display.
             //Change the values on the face of time calibration form using the interphaseCommThread
-            demoThread = new Thread(new ThreadStart(ThreadProcSafe)); //This thread trigger the safe method of change texts
-            demoThread.Start();
+            demoThread = new Thread(new ParameterizedThreadStart(ThreadProcSafe)); //This thread trigger the safe method of change texts
+            demoThread.Start(dataArray);
         }
 
-        private void ThreadProcSafe()
+        private void ThreadProcSafe(object dataArray)
         {
-            SetText(dataArrayfromSerial);
+            SetText((string[])dataArray);
         }
 
 
@@ -141,8 +139,8 @@ namespace ArduinoConsole
 
                         ArrayofLinearDriftcounter++;
                         float filimeToGo;
-                        //Update time to go
-                        filimeToGo = (600 - ArrayofLinearDriftcounter) / 60;
+                        //Update time to go, in whole minutes rounded up
+                        filimeToGo = (float)Math.Ceiling((600 - ArrayofLinearDriftcounter) / 60d);
                         if (Math.Round(filimeToGo) <= 1)
                             timetogoLabel.Text = "Less than a minute...";
                         else

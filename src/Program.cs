@@ -47,10 +47,10 @@ namespace ArduinoConsole
                 Environment.Exit(1);
             }
             // Program must be run using UTC time
-            if (TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now) != TimeSpan.Zero)
+            if (TimeZoneInfo.Local.BaseUtcOffset != TimeSpan.Zero || TimeZoneInfo.Local.SupportsDaylightSavingTime)
             {
-                // The offset is taken for the current local time, so only a zone whose offset is
-                // zero right now passes.
+                // A zone at zero offset that changes with the seasons is refused too, so the
+                // clock keeps UTC all year.
                 MessageBox.Show("Please modify your Time zone to (UTC) Coordinated Universal Time, and restart the program.", "TimeBox UTC setting error");
                 Environment.Exit(1);
             }
