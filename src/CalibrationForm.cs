@@ -18,12 +18,12 @@ namespace ArduinoConsole
         public static bool calibratedFLAG;
         int ArrayofLinearDriftcounter;
         bool inCourse = true;
-        Thread demoThread;
+        Thread setTextThread;
         private delegate void SetTextCallback(string[] stringArray);
         StatisticsForm StatWindow;
 
         private IContainer components;
-        private Label noElemFixLabel;
+        private Label timetogoFixLabel;
         private Label mainCalibrationLabel;
         private ProgressBar calibrationProgressBar;
         private Label timetogoLabel;
@@ -86,8 +86,8 @@ namespace ArduinoConsole
             // Each thread is handed its own array, so a second call can't replace what the first
             // will display.
             //Change the values on the face of time calibration form using the interphaseCommThread
-            demoThread = new Thread(new ParameterizedThreadStart(ThreadProcSafe)); //This thread trigger the safe method of change texts
-            demoThread.Start(dataArray);
+            setTextThread = new Thread(new ParameterizedThreadStart(ThreadProcSafe)); //This thread trigger the safe method of change texts
+            setTextThread.Start(dataArray);
         }
 
         private void ThreadProcSafe(object dataArray)
@@ -138,13 +138,13 @@ namespace ArduinoConsole
                         calibrationProgressBar.Value = ArrayofLinearDriftcounter;
 
                         ArrayofLinearDriftcounter++;
-                        float filimeToGo;
+                        float minutesToGo;
                         //Update time to go, in whole minutes rounded up
-                        filimeToGo = (float)Math.Ceiling((600 - ArrayofLinearDriftcounter) / 60d);
-                        if (Math.Round(filimeToGo) <= 1)
+                        minutesToGo = (float)Math.Ceiling((600 - ArrayofLinearDriftcounter) / 60d);
+                        if (Math.Round(minutesToGo) <= 1)
                             timetogoLabel.Text = "Less than a minute...";
                         else
-                            timetogoLabel.Text = "Less than " + Convert.ToString(filimeToGo) + " minutes...";
+                            timetogoLabel.Text = "Less than " + Convert.ToString(minutesToGo) + " minutes...";
                     }
                     else
                     {
@@ -341,14 +341,14 @@ namespace ArduinoConsole
 
         private double getVariance(double Mean)
         {
-            double retrun = 0;
+            double sumVariance = 0;
             foreach (double value in deviationFromTheory)
             {
-                retrun += Math.Pow(value - Mean, 2);
+                sumVariance += Math.Pow(value - Mean, 2);
             }
             // This is the sample variance with an n−1 divisor, where n is fixed at the 595
             // residuals. The argument is the mean of those same residuals.
-            return ((1d / (595d - 1d)) * retrun);
+            return ((1d / (595d - 1d)) * sumVariance);
         }
 
         protected override void Dispose(bool disposing)
@@ -363,21 +363,21 @@ namespace ArduinoConsole
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(CalibrationForm));
-            this.noElemFixLabel = new Label();
+            this.timetogoFixLabel = new Label();
             this.mainCalibrationLabel = new Label();
             this.calibrationProgressBar = new ProgressBar();
             this.timetogoLabel = new Label();
             this.SuspendLayout();
             // 
-            // noElemFixLabel
+            // timetogoFixLabel
             // 
-            this.noElemFixLabel.AutoSize = true;
-            this.noElemFixLabel.Font = new Font("Calibri", 12F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
-            this.noElemFixLabel.Location = new Point(61, 121);
-            this.noElemFixLabel.Name = "noElemFixLabel";
-            this.noElemFixLabel.Size = new Size(106, 19);
-            this.noElemFixLabel.TabIndex = 7;
-            this.noElemFixLabel.Text = "Time to finish:";
+            this.timetogoFixLabel.AutoSize = true;
+            this.timetogoFixLabel.Font = new Font("Calibri", 12F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+            this.timetogoFixLabel.Location = new Point(61, 121);
+            this.timetogoFixLabel.Name = "timetogoFixLabel";
+            this.timetogoFixLabel.Size = new Size(106, 19);
+            this.timetogoFixLabel.TabIndex = 7;
+            this.timetogoFixLabel.Text = "Time to finish:";
             // 
             // mainCalibrationLabel
             // 
@@ -414,7 +414,7 @@ namespace ArduinoConsole
             this.ClientSize = new Size(392, 162);
             this.Controls.Add(this.timetogoLabel);
             this.Controls.Add(this.calibrationProgressBar);
-            this.Controls.Add(this.noElemFixLabel);
+            this.Controls.Add(this.timetogoFixLabel);
             this.Controls.Add(this.mainCalibrationLabel);
             this.Icon = ((Icon)(resources.GetObject("$this.Icon")));
             this.Name = "CalibrationForm";
