@@ -49,8 +49,7 @@ namespace ArduinoConsole
             FormInterphase.SerialLatancyValue = Convert.ToUInt32(Math.Round(Convert.ToDouble(GrandMedian) / 2000)); // For constructor use for MAIN Interface
 
             numElemLabel.Text = Convert.ToString(SerialLatencyArray.Length);
-            // The label named "mean" shows the median, matching its "Median:" caption.
-            meanLabel.Text = Convert.ToString(Math.Round(Convert.ToDouble(GrandMedian))) + " µsec";
+            medianLabel.Text = Convert.ToString(GrandMedian) + " µsec";
             MaxLabel.Text = Convert.ToString(MaximumValue) + " µsec";
             minLabel.Text = Convert.ToString(MinimumValue) + " µsec";
 
@@ -107,9 +106,8 @@ namespace ArduinoConsole
         int GetMedian(int[] Value)
         {
             Array.Sort(Value);
-            // Integer division happens before the rounding. With 28 sorted values the index is 14,
-            // the upper value of the middle pair.
-            int medianValueArrayPosition = Convert.ToInt32(Math.Round(Convert.ToDouble(Value.Length / 2)));
+            // With 28 sorted values the index is 14, the upper value of the middle pair.
+            int medianValueArrayPosition = Value.Length / 2;
             return Value[medianValueArrayPosition];
         }
         #endregion
@@ -131,12 +129,12 @@ namespace ArduinoConsole
             ComponentResourceManager resources = new ComponentResourceManager(typeof(StatisticsForm));
             this.MainFixLabel = new System.Windows.Forms.Label();
             this.noElemFixLabel = new System.Windows.Forms.Label();
-            this.meanFixLabel = new System.Windows.Forms.Label();
+            this.medianFixLabel = new System.Windows.Forms.Label();
             this.maxFixLabel = new System.Windows.Forms.Label();
             this.minFixLabel = new System.Windows.Forms.Label();
             this.minLabel = new System.Windows.Forms.Label();
             this.MaxLabel = new System.Windows.Forms.Label();
-            this.meanLabel = new System.Windows.Forms.Label();
+            this.medianLabel = new System.Windows.Forms.Label();
             this.numElemLabel = new System.Windows.Forms.Label();
             this.dataGridViewALL = new System.Windows.Forms.DataGridView();
             this.label1 = new System.Windows.Forms.Label();
@@ -167,15 +165,15 @@ namespace ArduinoConsole
             this.noElemFixLabel.TabIndex = 1;
             this.noElemFixLabel.Text = "Number of Elements:";
             // 
-            // meanFixLabel
+            // medianFixLabel
             // 
-            this.meanFixLabel.AutoSize = true;
-            this.meanFixLabel.Font = new System.Drawing.Font("Calibri", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.meanFixLabel.Location = new System.Drawing.Point(105, 87);
-            this.meanFixLabel.Name = "meanFixLabel";
-            this.meanFixLabel.Size = new System.Drawing.Size(65, 19);
-            this.meanFixLabel.TabIndex = 2;
-            this.meanFixLabel.Text = "Median:";
+            this.medianFixLabel.AutoSize = true;
+            this.medianFixLabel.Font = new System.Drawing.Font("Calibri", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.medianFixLabel.Location = new System.Drawing.Point(105, 87);
+            this.medianFixLabel.Name = "medianFixLabel";
+            this.medianFixLabel.Size = new System.Drawing.Size(65, 19);
+            this.medianFixLabel.TabIndex = 2;
+            this.medianFixLabel.Text = "Median:";
             // 
             // maxFixLabel
             // 
@@ -217,15 +215,15 @@ namespace ArduinoConsole
             this.MaxLabel.TabIndex = 7;
             this.MaxLabel.Text = "000";
             // 
-            // meanLabel
+            // medianLabel
             // 
-            this.meanLabel.AutoSize = true;
-            this.meanLabel.Font = new System.Drawing.Font("Calibri", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.meanLabel.Location = new System.Drawing.Point(176, 88);
-            this.meanLabel.Name = "meanLabel";
-            this.meanLabel.Size = new System.Drawing.Size(61, 19);
-            this.meanLabel.TabIndex = 6;
-            this.meanLabel.Text = "000,000";
+            this.medianLabel.AutoSize = true;
+            this.medianLabel.Font = new System.Drawing.Font("Calibri", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.medianLabel.Location = new System.Drawing.Point(176, 88);
+            this.medianLabel.Name = "medianLabel";
+            this.medianLabel.Size = new System.Drawing.Size(61, 19);
+            this.medianLabel.TabIndex = 6;
+            this.medianLabel.Text = "000,000";
             // 
             // numElemLabel
             // 
@@ -297,11 +295,11 @@ namespace ArduinoConsole
             this.Controls.Add(this.dataGridViewALL);
             this.Controls.Add(this.minLabel);
             this.Controls.Add(this.MaxLabel);
-            this.Controls.Add(this.meanLabel);
+            this.Controls.Add(this.medianLabel);
             this.Controls.Add(this.numElemLabel);
             this.Controls.Add(this.minFixLabel);
             this.Controls.Add(this.maxFixLabel);
-            this.Controls.Add(this.meanFixLabel);
+            this.Controls.Add(this.medianFixLabel);
             this.Controls.Add(this.noElemFixLabel);
             this.Controls.Add(this.MainFixLabel);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
@@ -318,12 +316,12 @@ namespace ArduinoConsole
         #region Windows Label and Font Values
         private System.Windows.Forms.Label MainFixLabel;
         private System.Windows.Forms.Label noElemFixLabel;
-        private System.Windows.Forms.Label meanFixLabel;
+        private System.Windows.Forms.Label medianFixLabel;
         private System.Windows.Forms.Label maxFixLabel;
         private System.Windows.Forms.Label minFixLabel;
         private System.Windows.Forms.Label minLabel;
         private System.Windows.Forms.Label MaxLabel;
-        private System.Windows.Forms.Label meanLabel;
+        private System.Windows.Forms.Label medianLabel;
         private System.Windows.Forms.Label numElemLabel;
         private System.Windows.Forms.DataGridView dataGridViewALL;
         private System.Windows.Forms.Label label1;

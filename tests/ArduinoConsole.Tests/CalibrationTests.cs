@@ -46,7 +46,7 @@ namespace ArduinoConsole.Tests
                 if (statisticsWindow != null)
                 {
                     numberOfElements = TestSupport.Field<Label>(statisticsWindow, "numElemLabel").Text;
-                    median = TestSupport.Field<Label>(statisticsWindow, "meanLabel").Text;
+                    median = TestSupport.Field<Label>(statisticsWindow, "medianLabel").Text;
                     intervalFrom = TestSupport.Field<Label>(statisticsWindow, "epsilonMinusLabel").Text;
                     intervalTo = TestSupport.Field<Label>(statisticsWindow, "epsilonPlusLabel").Text;
                     statisticsWindow.Close();
