@@ -148,15 +148,15 @@ namespace ArduinoConsole
                         // the closing '#'. Renaming a key means changing its offset here too.
                         case 2:
                             //MeanOf md
-                            meanField.Text = Convert.ToString(Line.Substring(8).TrimEnd('#'));
+                            meanField.Text = Line.Substring(8).TrimEnd('#');
                             break;
                         case 3:
                             //MeanFilterOf md
-                            meanFilterField.Text = Convert.ToString(Line.Substring(14).TrimEnd('#'));
+                            meanFilterField.Text = Line.Substring(14).TrimEnd('#');
                             break;
                         case 4:
                             //OffsetSign md
-                            if (Convert.ToString(Line.Substring(12).TrimEnd('#')) == "Plus")
+                            if (Line.Substring(12).TrimEnd('#') == "Plus")
                             {
                                 // Any sign text other than "Plus" selects Minus.
                                 OffsetBox.SelectedIndex = 0;
@@ -168,33 +168,33 @@ namespace ArduinoConsole
                             break;
                         case 5:
                             //Offset md
-                            OffsetText.Text = Convert.ToString(Line.Substring(8).TrimEnd('#'));
+                            OffsetText.Text = Line.Substring(8).TrimEnd('#');
                             break;
                         case 6:
                             //Tolerance md
-                            toleranceField.Text = Convert.ToString(Line.Substring(11).TrimEnd('#'));
+                            toleranceField.Text = Line.Substring(11).TrimEnd('#');
                             break;
                         case 7:
                             //ToleranceMAX md
-                            toleranceMaxValue.Text = Convert.ToString(Line.Substring(14).TrimEnd('#'));
+                            toleranceMaxValue.Text = Line.Substring(14).TrimEnd('#');
                             break;
                         case 8:
                             //CorrectAfterMAX md
-                            aboveToleranceMaxField.Text = Convert.ToString(Line.Substring(17).TrimEnd('#'));
+                            aboveToleranceMaxField.Text = Line.Substring(17).TrimEnd('#');
                             break;
                         case 9:
                             //CorrectRate md
-                            if (Convert.ToString(Line.Substring(13).TrimEnd('#')) == "Medium")
+                            if (Line.Substring(13).TrimEnd('#') == "Medium")
                             {
                                 // A rate other than Medium, Slow or Fast leaves the designer's
                                 // selection in place.
                                 correctionBox.SelectedIndex = 0;
                             }
-                            else if (Convert.ToString(Line.Substring(13).TrimEnd('#')) == "Slow")
+                            else if (Line.Substring(13).TrimEnd('#') == "Slow")
                             {
                                 correctionBox.SelectedIndex = 1;
                             }
-                            else if (Convert.ToString(Line.Substring(13).TrimEnd('#')) == "Fast")
+                            else if (Line.Substring(13).TrimEnd('#') == "Fast")
                             {
                                 correctionBox.SelectedIndex = 2;
                             }
