@@ -371,7 +371,7 @@ namespace ArduinoConsole
         /// the defaults are filled in. These defaults are not the same as the ones written to a new
         /// settings file (mean 15 here, 30 there).
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void defaultButton_Click(object sender, EventArgs e)
         {
             meanField.Text = "15";
             meanFilterField.Text = "50";
@@ -608,7 +608,7 @@ namespace ArduinoConsole
             this.defaultButton.TabIndex = 23;
             this.defaultButton.Text = "Default";
             this.defaultButton.UseVisualStyleBackColor = true;
-            this.defaultButton.Click += new System.EventHandler(this.button1_Click);
+            this.defaultButton.Click += new System.EventHandler(this.defaultButton_Click);
             // 
             // aboveToleranceMaxField
             // 
