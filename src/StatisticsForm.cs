@@ -20,7 +20,7 @@ namespace ArduinoConsole
         int MaximumValue;
         int MinimumValue;
 
-        public StatisticsForm(int[] getSerialNumericArray)
+        public StatisticsForm(int[] serialNumericArray)
         {
             InitializeComponent();
             // initializes the components
@@ -32,7 +32,7 @@ namespace ArduinoConsole
             // or this loop throws.
             for (int i = 2; i <= 29; i++)
             {
-                ardList.Add(getSerialNumericArray[i]);
+                ardList.Add(serialNumericArray[i]);
             }
             SerialLatencyArray = ardList.ToArray(typeof(int)) as int[];
             GrandAverage = SerialLatencyArray.Average();
